@@ -1,0 +1,466 @@
+using System;
+using System.Collections.Generic;
+
+using VMInfoFace.Data;
+ 
+namespace VMInfoFace.Interface
+{
+    /// <summary>
+    /// V I25 Api
+    /// </summary>
+    public partial class Inventory
+    {
+        /// <summary>
+        /// Get types what it necessary get from API
+        /// Ke Keys uses for identification if it contains a searched Folder (for example: VM or DC)
+        /// The index 0 contains name of Folder identification keys
+        /// other things are keys the list keys for searching
+        /// </summary>
+        /// <returns>String array with keys for typeInfoArray</returns>
+        private string[][] GetTypeInfo()
+        {
+            // Virtual Machine
+            string[] typeInfoArray = {
+                                    "VirtualMachine",
+                                    "alarmActionsEnabled",
+                                    "configIssue",
+                                    "configStatus",
+                                    "customValue",
+                                    "declaredAlarmState",
+                                    "disabledMethod",
+                                    "effectiveRole",
+                                    "name",
+                                    "overallStatus",
+                                    "parent",
+                                    "permission",
+                                    "recentTask",
+                                    "tag",
+                                    "triggeredAlarmState",
+                                    "availableField",
+                                    "value",
+                                    "capability",
+                                    "config",
+                                    "datastore",
+                                    "environmentBrowser",
+                                    "guest",
+                                    "guestHeartbeatStatus",
+                                    "layout",
+                                    "layoutEx",
+                                    "network",
+                                    "parentVApp",
+                                    "resourceConfig",
+                                    "resourcePool",
+                                    "rootSnapshot",
+                                    "runtime",
+                                    "snapshot",
+                                    "storage",
+                                    "summary"
+                    };
+
+            // Datacenter
+            string[] typeInfoArrayDC = {
+                                    "Datacenter",
+                                    "alarmActionsEnabled",
+                                    "configIssue",
+                                    "configStatus",
+                                    "customValue",
+                                    "declaredAlarmState",
+                                    "disabledMethod",
+                                    "effectiveRole",
+                                    "name",
+                                    "overallStatus",
+                                    "parent",
+                                    "permission",
+                                    "recentTask",
+                                    "tag",
+                                    "triggeredAlarmState",
+                                    "configuration",
+                                    "datastore",
+                                    "datastoreFolder",
+                                    "hostFolder",
+                                    "network",
+                                    "networkFolder",
+                                    "vmFolder"
+                    };
+
+            // Folder
+            string[] typeInfoArrayFolder = {
+                                    "Folder",
+                                    "alarmActionsEnabled",
+                                    "configIssue",
+                                    "configStatus",
+                                    "customValue",
+                                    "declaredAlarmState",
+                                    "disabledMethod",
+                                    "effectiveRole",
+                                    "name",
+                                    "overallStatus",
+                                    "parent",
+                                    "permission",
+                                    "recentTask",
+                                    "tag",
+                                    "triggeredAlarmState",
+                                    "availableField",
+                                    "value",
+                                    "childEntity",
+                                    "childType"
+                    };
+
+            return new[]{ typeInfoArray, typeInfoArrayDC, typeInfoArrayFolder };
+        }
+
+        /// <summary>
+        /// Getting the inventory and write it to the Machines, Datacenters and Folders
+        /// </summary>
+        /// <param name="pSummary">false - Summary do not set; true - Summary set</param>
+        private void Write(bool pSummary)
+        {
+            try
+            {
+                Machines = new List<Machine>();
+                Datacenters = new List<Datacenter>();
+                Folders = new List<Folder>();
+
+                AppUtil.ServiceUtil service = vCenterUtil.getServiceUtil();
+                Vim25Api.ObjectContent[] instance = service.GetContentsRecursively(null, null, GetTypeInfo(), true);
+
+                Vim25Api.ManagedObjectReference pObject = null;
+                Vim25Api.DynamicProperty[] pPropertyArray = null;
+                Vim25Api.DynamicProperty pProperty = null;
+
+                for (int iObject = 0; iObject < instance.Length; iObject++)
+                {
+                    pObject = instance[iObject].obj;
+                    pPropertyArray = instance[iObject].propSet;
+
+                    Machine vm = new Machine((iObject).ToString());
+                    Datacenter dc = new Datacenter();
+                    Folder folder = new Folder();
+
+                    System.Text.StringBuilder text = new System.Text.StringBuilder();
+                    text.AppendLine("  Object Type:          " + pObject.type);
+                    text.AppendLine("  Reference Value:      " + pObject.Value);
+                    text.AppendLine("  Refreence Object:     " + pObject.GetType().ToString());
+
+                    if (pPropertyArray != null)
+                        for (int iProperty = 0; iProperty < pPropertyArray.Length; iProperty++)
+                        {
+                            pProperty = pPropertyArray[iProperty];
+
+                            if (pSummary)
+                                text.GetProperties(pProperty);
+
+                            switch (pObject.type)
+                            {
+                                case "VirtualMachine": // **** Virtual Machine Section **** //
+                                    vm.ID = pObject.Value;
+
+                                    switch (pProperty.name)
+                                    {
+                                        case "name":
+                                            vm.Name = pProperty.val.ToString();
+                                            break;
+
+                                        case "parent":
+                                            vm.FolderID = GetValue(pProperty.val.GetType().GetProperty("Value").GetValue(pProperty.val, null));
+                                            break;
+
+                                        case "config":
+                                            Vim25Api.VirtualHardware hd = (Vim25Api.VirtualHardware)GetObject(pProperty.val, "hardware");
+                                            if (hd == null)
+                                                continue;
+
+                                            Vim25Api.VirtualDevice[] device = (Vim25Api.VirtualDevice[])GetObject(hd, "device");
+                                            if (device == null)
+                                                continue;
+
+                                            for (int counter = 0; counter < device.Length; counter++)
+                                            {
+                                                try
+                                                {
+                                                    if (device[counter].deviceInfo.summary.Contains("NVIDIA"))
+                                                    {
+                                                        vm.GraphicsCard = true;
+                                                        break;
+                                                    }
+                                                }
+                                                catch (Exception e)
+                                                {
+                                                    text.AppendLine("#Exception by set property Machine.GraphicsCard: " + e.Message.ToString());
+                                                }
+                                            }
+                                            break;
+
+                                        case "guest":
+                                            vm.HostName = GetValue(pProperty.val.GetType().GetProperty("hostName").GetValue(pProperty.val, null));
+                                            vm.IP = GetValue(pProperty.val.GetType().GetProperty("ipAddress").GetValue(pProperty.val, null));
+                                            Vim25Api.GuestNicInfo[] nics = (Vim25Api.GuestNicInfo[])GetObject(pProperty.val, "net");
+                                            if ((nics != null) && (nics.Length > 0) && (nics[0] != null) && (nics[0].network != null))
+                                            {
+                                                var ss = nics[0].network.ToString().Split(' ');
+                                                if (ss.Length > 1)
+                                                    vm.NetworkName = ss[1].ToString();
+                                                else
+                                                    vm.NetworkName = nics[0].network.ToString();
+
+                                                if (NetworkConfiguration != null)
+                                                {
+                                                    vm.NetworkBandwidth = NetworkConfiguration.GetBandwidth(vm.NetworkName);
+                                                }
+
+                                                if (nics[0].ipConfig != null)
+                                                {
+                                                    Vim25Api.NetIpConfigInfo ips = nics[0].ipConfig;
+                                                    if (ips.ipAddress != null)
+                                                    {
+                                                        foreach (Vim25Api.NetIpConfigInfoIpAddress ip in ips.ipAddress)
+                                                        {
+                                                            vm.IPs.Add(ip.ipAddress.ToString());
+                                                        }
+                                                    }
+                                                }
+                                            }
+
+                                            Vim25Api.GuestScreenInfo guestScreen = (Vim25Api.GuestScreenInfo)GetObject(pProperty.val, "screen");
+                                            if (guestScreen == null)
+                                                continue;
+
+                                            vm.Screen.Width = guestScreen.width;
+                                            vm.Screen.Height = guestScreen.height;
+                                            break;
+
+                                        case "layout":
+                                            Vim25Api.VirtualMachineFileLayoutDiskLayout[] disk = (Vim25Api.VirtualMachineFileLayoutDiskLayout[])pProperty.val.GetType().GetProperty("disk").GetValue(pProperty.val, null);
+                                            if (disk == null)
+                                                continue;
+
+                                            string names;
+
+                                            foreach (Vim25Api.VirtualMachineFileLayoutDiskLayout item in disk)
+                                            {
+                                                names = "";
+                                                foreach (string item2 in item.diskFile)
+                                                {
+                                                    names = names + item2;
+                                                }
+                                                vm.Disks.Add(names);
+                                            }
+                                            break;
+
+                                        case "layoutEx":
+                                            Vim25Api.VirtualMachineFileLayoutExFileInfo[] files = (Vim25Api.VirtualMachineFileLayoutExFileInfo[])GetObject(pProperty.val, "file");
+                                            if (files == null)
+                                                continue;
+
+                                            foreach (Vim25Api.VirtualMachineFileLayoutExFileInfo file in files)
+                                            {
+                                                switch (file.type)
+                                                {
+                                                    case "diskDescriptor":
+                                                    case "diskExtent":
+                                                        vm.StorageAdd(file.name, file.size);
+                                                        break;
+                                                    default:
+                                                        // do not care of other types
+                                                        break;
+                                                }
+                                            }
+
+                                            break;
+
+                                        case "summary":
+                                            object pCfg = ((object)pProperty.val).GetType().GetProperty("config").GetValue((object)pProperty.val, null);
+                                            vm.OS = GetValue(pCfg.GetType().GetProperty("guestFullName").GetValue(pCfg, null));
+                                            vm.CPU = Convert.ToInt32(GetValue(pCfg.GetType().GetProperty("numCpu").GetValue(pCfg, null)));
+                                            vm.RAM = Convert.ToInt32(GetValue(pCfg.GetType().GetProperty("memorySizeMB").GetValue(pCfg, null)));
+                                            vm.NetworkAdapter = Convert.ToInt32(GetValue(pCfg.GetType().GetProperty("numEthernetCards").GetValue(pCfg, null)));
+
+                                            object pStorage = ((object)pProperty.val).GetType().GetProperty("storage").GetValue((object)pProperty.val, null);
+                                            Int64 committedStorage = Convert.ToInt64(GetValue(pStorage.GetType().GetProperty("committed").GetValue(pStorage, null)));
+                                            vm.HD = Data.Helper.GetMB(committedStorage);
+                                            break;
+
+                                        default:
+                                            break;
+                                    }
+                                    break;
+                                // **** Virtual Machine Section END ****
+
+                                case "Datacenter": // *** Datacenter Section *** //
+                                    dc.ID = pObject.Value;
+
+                                    switch (pProperty.name)
+                                    {
+                                        case "name":
+                                            dc.Name = pProperty.val.ToString();
+                                            break;
+
+                                        case "vmFolder":
+                                            Vim25Api.ManagedObjectReference val = (Vim25Api.ManagedObjectReference)((object)pProperty.val);
+                                            if (val == null)
+                                                continue;
+
+                                            dc.VMFolderID = val.Value.ToString();
+                                            break;
+
+                                        default:
+                                            break;
+                                    }
+                                    break;
+                                // *** Datacenter Section *** //
+
+                                case "Folder": // **** Folder Section **** //
+                                    folder.ID = pObject.Value;
+
+                                    switch (pProperty.name)
+                                    {
+                                        case "name":
+                                            folder.Name = pProperty.val.ToString();
+                                            break;
+
+                                        case "parent":
+                                            folder.ParentFolderID = GetValue(pProperty.val.GetType().GetProperty("Value").GetValue(pProperty.val, null));
+                                            break;
+
+                                        default:
+                                            break;
+                                    }
+                                    break;
+                                // **** Folder Section END ****
+
+                                default:
+                                    break;
+                            }
+                        }
+
+                    switch (pObject.type)
+                    {
+                        case "VirtualMachine":
+                            if (pSummary)
+                            {
+                                vm.Details = text.ToString();
+                            }
+                            Machines.Add(vm);
+                            break;
+
+                        case "Datacenter":
+                            if (pSummary)
+                            {
+                                dc.Details = text.ToString();
+                            }
+                            Datacenters.Add(dc);
+                            break;
+
+                        case "Folder":
+                            if (pSummary)
+                            {
+                                folder.Details = text.ToString();
+                            }
+                            Folders.Add(folder);
+                            break;
+
+                        default:
+                            break;
+                    }
+                }
+
+                if (Machines != null && Folders != null)
+                {
+                    Datacenter dc2;
+                    string folderPath = "";
+                    foreach (Machine machine in Machines)
+                    {
+                        folderPath = "";
+                        try
+                        {
+                            if (machine.FolderID.Length > 0)
+                            {
+                                Folder folder = GetFolder(machine.FolderID);
+
+                                folderPath = folder.Name; // It is the real machines parent
+
+                                while(folder != null)
+                                {
+                                    dc2 = GetDatacenter(folder.ID);
+                                    if (dc2 != null)
+                                    {
+                                        machine.Datacenter = dc2.Name;
+                                    }
+
+                                    folder = GetFolder(folder.ParentFolderID);
+
+                                    if (folderPath.Length > 0)
+                                        folderPath += "/";
+
+                                    folderPath += (folder == null ? "" : folder.Name);
+                                }
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            folderPath = folderPath + "#Exception: " + e.Message.ToString();
+                        }
+
+                        machine.Path = folderPath;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+            
+        }
+
+        /// <summary>
+        /// Get the Datacenter by "pFolderID"
+        /// </summary>
+        /// <param name="pFolderID">Folder ID</param>
+        /// <returns>Datacenter or null</returns>
+        private Datacenter GetDatacenter(string pFolderID)
+        {
+            if (Datacenters != null)
+            {
+                foreach (Datacenter datacenter in Datacenters)
+                {
+                    if (pFolderID == datacenter.VMFolderID)
+                        return datacenter;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Get the folder by "pFolderID"
+        /// </summary>
+        /// <param name="pFolderID">Folder ID</param>
+        /// <returns>Folder or null</returns>
+        private Folder GetFolder(string pFolderID)
+        {
+            if (Folders != null)
+            {
+                foreach (Folder folder in Folders)
+                {
+                    if (pFolderID == folder.ID)
+                        return folder;
+                }
+            }
+
+            return null;
+        }
+
+        private string GetValue(object pValue)
+        {
+            if (pValue == null)
+                return "";
+
+            return pValue.ToString();
+        }
+
+        private object GetObject(object pObject, string pObjectName)
+        {
+            return pObject.GetType().GetProperty(pObjectName).GetValue(pObject, null);
+        }
+    }
+}

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+
+using AppUtil;
+
+using VMInfoFace.Data;
+
+namespace VMInfoFace.Interface
+{
+    /// <summary>
+    /// Get the VMware V-Center inventory
+    /// </summary>
+    public partial class Inventory
+    {
+        /// <summary>
+        /// V-Center connection
+        /// </summary>
+        AppUtil.AppUtil vCenterUtil;
+
+        /// <summary>
+        /// In this constructor "pNetworkConfigurationFile" will read the networks and their bandwidths from a text file
+        /// </summary>
+        /// <param name="pServer">Server URL</param>
+        /// <param name="pUser">Login User</param>
+        /// <param name="pPassword">Login Password</param>
+        /// <param name="pSummary">false - Summary do not set; true - Summary set</param>
+        /// <param name="pNetworkConfigurationFile">File for network speed</param>
+        /// <seealso cref="VMInfoFace.Network.Configuration">Configuration constructor for more information about file</seealso>
+        public Inventory(string pServer, string pUser, string pPassword, bool pSummary = true, string pNetworkConfigurationFile = "")
+        {
+            try
+            {
+                if (pNetworkConfigurationFile.Length == 0)
+                    NetworkConfiguration = null;
+                else
+                    NetworkConfiguration = new Network.Configuration(pNetworkConfigurationFile);
+
+                Initialize(pServer, pUser, pPassword, pSummary);
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// This constructor and "pNetworks" uses the configuration from pNetworks
+        /// </summary>
+        /// <param name="pServer">Server URL</param>
+        /// <param name="pUser">Login User</param>
+        /// <param name="pPassword">Login Password</param>
+        /// <param name="pSummary">false - Summary do not set; true - Summary set</param>
+        /// <param name="pNetworks">Network settings</param>
+        /// <seealso cref="VMInfoFace.Network.Configuration">Configuration constructor for more information about file</seealso>
+        public Inventory(string pServer, string pUser, string pPassword, bool pSummary = true, List<Data.Network> pNetworks = null)
+        {
+            try
+            {
+                if (pNetworks == null)
+                    NetworkConfiguration = null;
+                else
+                    NetworkConfiguration = new Network.Configuration(pNetworks);
+
+                Initialize(pServer, pUser, pPassword, pSummary);
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Initialize V-Center client
+        /// </summary>
+        /// <param name="pServer">Server URL</param>
+        /// <param name="pUser">Login User</param>
+        /// <param name="pPassword">Login Password</param>
+        /// <param name="pSummary">false - Summary do not set; true - Summary set</param>
+        private void Initialize(string pServer, string pUser, string pPassword, bool pSummary = true)
+        {
+            try
+            {
+                AppUtil.AppUtil appUtil;
+                string[] arguments;
+                string appName = "VMInfoFaceInterface";
+
+                // Verify and fix missing prefix and suffix
+                pServer = CheckServerURL(pServer);
+
+                arguments = new string[7]
+                                    {
+                                        // 0
+                                        "--url", pServer,
+                                        // 2
+                                        "--username", pUser,
+                                        // 4
+                                        "--password", pPassword,
+                                        // 6
+                                        "--disablesso"
+                                    };
+
+                appUtil = AppUtil.AppUtil.initialize(appName, arguments);
+                vCenterUtil = appUtil;
+                vCenterUtil.connect();
+
+                Write(pSummary);
+
+                vCenterUtil.disConnect();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Server it is necessary contain two strings. HTTPS:// and /SDK.
+        /// Server it is insensitive case.
+        /// If server do not contain the strings then it will put on them
+        /// </summary>
+        /// <param name="pServer">Server URL</param>
+        /// <returns>Checked server URL</returns>
+        private string CheckServerURL(string pServer)
+        {
+            try
+            {
+                string tmpServer = pServer.ToString().ToUpper();
+
+                if (!tmpServer.StartsWith("HTTPS://"))
+                {
+                    pServer = "https://" + pServer;
+                }
+                if (!tmpServer.EndsWith("/SDK"))
+                {
+                    pServer = pServer + "/sdk";
+                }
+
+                return pServer;
+            }
+            catch
+            {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Machines list
+        /// </summary>
+        public List<Machine> Machines { get; private set; }
+
+        /// <summary>
+        /// Datacenters list
+        /// </summary>
+        public List<Datacenter> Datacenters { get; private set; }
+
+        /// <summary>
+        /// Folders list
+        /// </summary>
+        public List<Folder> Folders { get; private set; }
+
+
+
+
+        public Network.Configuration NetworkConfiguration { get; private set; }
+    }
+}
