@@ -1,4 +1,4 @@
-using SOWIData.Helper.Interface;
+using TORVIVANData.Helper.Interface;
 using System;
 
 namespace VMInfoFace.Data

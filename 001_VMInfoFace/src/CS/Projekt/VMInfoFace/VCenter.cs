@@ -78,7 +78,7 @@ namespace VMInfoFace
         /// <param name="pStorageProfile">Visa storage profile</param>
         /// <param name="pNetworks">Lista med nätverksswitchar</param>
         /// <returns>Returnerar en lista med virtuell maskiner</returns>
-        public static List<Machine> GetMachines(string pServer, string pUserName, string pPassword, bool pSummary, bool pStorageProfile, List<Network> pNetworks = null)
+        public static List<Machine> GetMachines(string pServer, string pUserName, string pPassword, bool pSummary, bool pStorageProfile, List<Data.Network> pNetworks = null)
         {
             try
             {
