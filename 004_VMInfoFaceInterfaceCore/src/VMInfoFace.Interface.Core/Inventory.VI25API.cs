@@ -174,6 +174,9 @@ namespace VMInfoFace.Interface
                                             if (device == null)
                                                 continue;
 
+                                            foreach (Vim25Api.VirtualDevice item in device)
+                                                vm.Devices.Add(new Device(item.key, item.deviceInfo.label, item.deviceInfo.summary));
+
                                             for (int counter = 0; counter < device.Length; counter++)
                                             {
                                                 try

@@ -24,9 +24,10 @@ namespace VMInfoFace.Interface
         /// <param name="pUser">Login User</param>
         /// <param name="pPassword">Login Password</param>
         /// <param name="pSummary">false - Summary do not set; true - Summary set</param>
+        /// <param name="pStorageProfile">true - get the storage policies of the VM hard disks</param>
         /// <param name="pNetworkConfigurationFile">File for network speed</param>
         /// <seealso cref="VMInfoFace.Network.Configuration">Configuration constructor for more information about file</seealso>
-        public Inventory(string pServer, string pUser, string pPassword, bool pSummary = true, string pNetworkConfigurationFile = "")
+        public Inventory(string pServer, string pUser, string pPassword, bool pSummary = true, bool pStorageProfile = false, string pNetworkConfigurationFile = "")
         {
             try
             {
@@ -35,7 +36,7 @@ namespace VMInfoFace.Interface
                 else
                     NetworkConfiguration = new Network.Configuration(pNetworkConfigurationFile);
 
-                Initialize(pServer, pUser, pPassword, pSummary);
+                Initialize(pServer, pUser, pPassword, pSummary, pStorageProfile);
             }
             catch (Exception)
             {
@@ -50,9 +51,10 @@ namespace VMInfoFace.Interface
         /// <param name="pUser">Login User</param>
         /// <param name="pPassword">Login Password</param>
         /// <param name="pSummary">false - Summary do not set; true - Summary set</param>
+        /// <param name="pStorageProfile">true - get the storage policies of the VM hard disks</param>
         /// <param name="pNetworks">Network settings</param>
         /// <seealso cref="VMInfoFace.Network.Configuration">Configuration constructor for more information about file</seealso>
-        public Inventory(string pServer, string pUser, string pPassword, bool pSummary = true, List<Data.Network> pNetworks = null)
+        public Inventory(string pServer, string pUser, string pPassword, bool pSummary = true, bool pStorageProfile = false, List<Data.Network> pNetworks = null)
         {
             try
             {
@@ -61,7 +63,7 @@ namespace VMInfoFace.Interface
                 else
                     NetworkConfiguration = new Network.Configuration(pNetworks);
 
-                Initialize(pServer, pUser, pPassword, pSummary);
+                Initialize(pServer, pUser, pPassword, pSummary, pStorageProfile);
             }
             catch (Exception)
             {
@@ -76,16 +78,18 @@ namespace VMInfoFace.Interface
         /// <param name="pUser">Login User</param>
         /// <param name="pPassword">Login Password</param>
         /// <param name="pSummary">false - Summary do not set; true - Summary set</param>
-        private void Initialize(string pServer, string pUser, string pPassword, bool pSummary = true)
+        /// <param name="pStorageProfile">true - get the storage policies of the VM hard disks</param>
+        private void Initialize(string pServer, string pUser, string pPassword, bool pSummary = true, bool pStorageProfile = false)
         {
             try
             {
+                string server = pServer;
                 AppUtil.AppUtil appUtil;
                 string[] arguments;
                 string appName = "VMInfoFaceInterface";
 
                 // Verify and fix missing prefix and suffix
-                pServer = CheckServerURL(pServer);
+                pServer = Data.Helper.CheckServerURL(pServer);
 
                 arguments = new string[7]
                                     {
@@ -106,6 +110,9 @@ namespace VMInfoFace.Interface
                 Write(pSummary);
 
                 vCenterUtil.disConnect();
+
+                if (pStorageProfile)
+                    WriteStoragePolicies(server, pUser, pPassword);
             }
             catch (Exception)
             {
@@ -157,6 +164,30 @@ namespace VMInfoFace.Interface
         /// Folders list
         /// </summary>
         public List<Folder> Folders { get; private set; }
+
+        /// <summary>
+        /// Storage policies of the VM hard disks, when they were asked for
+        /// </summary>
+        public List<StoragePolicy> StoragePolicies { get; private set; }
+
+        /// <summary>
+        /// Getting the storage policies by PowerCLI, each with the capacity of its hard disk
+        /// </summary>
+        /// <param name="pServer">Server as the caller gave it</param>
+        /// <param name="pUser">Login User</param>
+        /// <param name="pPassword">Login Password</param>
+        private void WriteStoragePolicies(string pServer, string pUser, string pPassword)
+        {
+            StoragePolicies = Shell.Command.GetStorePolicies(pServer, pUser, pPassword);
+
+            foreach (StoragePolicy policy in StoragePolicies)
+            {
+                Machine machine = Machines.Find(m => m.Name == policy.VMName);
+                Device disk = machine?.Devices.Find(d => d.Key.ToString() == policy.VMHarddisk);
+                if (disk != null)
+                    policy.Capacity = disk.Capacity;
+            }
+        }
 
 
 
