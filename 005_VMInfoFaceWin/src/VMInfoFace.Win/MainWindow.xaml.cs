@@ -257,6 +257,7 @@ namespace VMInfoFace.Win
                                       page.EditUser.Text.ToString(),
                                       page.EditPassword.Password.ToString(),
                                       page.Summary,
+                                      false,
                                       Properties.Settings.Default.LastNetworkConfigFile);
                 }
                 catch (Exception ex)
@@ -274,7 +275,7 @@ namespace VMInfoFace.Win
                     pageListDetails = (PageListDetails)Frames[Tabs.Datacenter].Content;
                     if (VCenter.Datacenters != null)
                     {
-                        pageListDetails.Items = ((IList<IListDetails>)VCenter.Datacenters).Cast<IListDetails>().ToList();
+                        pageListDetails.Items = VCenter.Datacenters.Cast<IListDetails>().ToList();
                     }
                 }
                 catch (Exception ex)
@@ -290,7 +291,7 @@ namespace VMInfoFace.Win
                     pageListDetails = (PageListDetails)Frames[Tabs.Machine].Content;
                     if (VCenter.Machines != null)
                     {
-                        pageListDetails.Items = ((IList<IListDetails>)VCenter.Machines).Cast<IListDetails>().ToList();
+                        pageListDetails.Items = VCenter.Machines.Cast<IListDetails>().ToList();
                     }
                 }
                 catch (Exception ex)
@@ -306,7 +307,7 @@ namespace VMInfoFace.Win
                     pageListDetails = (PageListDetails)Frames[Tabs.Folder].Content;
                     if (VCenter.Folders != null)
                     {
-                        pageListDetails.Items = ((IList<IListDetails>)VCenter.Folders).Cast<IListDetails>().ToList();
+                        pageListDetails.Items = VCenter.Folders.Cast<IListDetails>().ToList();
                     }
                 }
                 catch (Exception ex)
@@ -338,6 +339,7 @@ namespace VMInfoFace.Win
                 SetStatusInformation("... not implement ...");
 
                 Window window = new Window() { Content = new PageNetwork() };
+                ((PageNetwork)window.Content).Read();
                 window.ShowDialog();
             }
             catch (Exception ex)
