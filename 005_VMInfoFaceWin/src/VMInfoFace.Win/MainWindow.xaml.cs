@@ -133,6 +133,11 @@ namespace VMInfoFace.Win
         {
             StringBuilder information = new StringBuilder();
             Machine item = (Machine)pItem;
+            // the report is already built: it starts with the name and holds the summary
+            if (pItem.Details.StartsWith(item.Name + Environment.NewLine))
+            {
+                return;
+            }
 
             information.AppendLine(item.Name.ToString());
             information.AppendLine(GetLabel("Datacenter:") + item.Datacenter.ToString());

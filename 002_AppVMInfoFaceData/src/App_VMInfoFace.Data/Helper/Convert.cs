@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -12,7 +13,7 @@ namespace TORVIVANData.Helper
     #region Public Methods
 
     /// <summary>
-    /// Encrypts a text with AES, the key bound to this user and machine
+    /// Encrypts a text with AES, the key a random secret kept in this user's application data
     /// </summary>
     /// <param name="pText">Plain text</param>
     /// <returns>Encrypted text as Base64, "" for an empty text</returns>
@@ -36,7 +37,7 @@ namespace TORVIVANData.Helper
     /// Decrypts a text that <see cref="Encrypt"/> gave
     /// </summary>
     /// <param name="pText">Encrypted text as Base64</param>
-    /// <returns>Plain text, "" for an empty text</returns>
+    /// <returns>Plain text, "" for an empty text or one that another key encrypted</returns>
     public static string Decrypt(string pText)
     {
       if (string.IsNullOrEmpty(pText))
@@ -47,7 +48,14 @@ namespace TORVIVANData.Helper
       {
         aes.Key = Key;
         int ivLength = aes.BlockSize / 8;
-        return Encoding.UTF8.GetString(aes.DecryptCbc(data.AsSpan(ivLength), data.AsSpan(0, ivLength)));
+        try
+        {
+          return Encoding.UTF8.GetString(aes.DecryptCbc(data.AsSpan(ivLength), data.AsSpan(0, ivLength)));
+        }
+        catch (CryptographicException)
+        {
+          return "";
+        }
       }
     }
 
@@ -67,7 +75,13 @@ namespace TORVIVANData.Helper
     {
       get
       {
-        return SHA256.HashData(Encoding.UTF8.GetBytes(Environment.UserName + "@" + Environment.MachineName));
+        string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VMInfoFace", "VMInfoFace.key");
+        if (!File.Exists(file))
+        {
+          Directory.CreateDirectory(Path.GetDirectoryName(file));
+          File.WriteAllBytes(file, RandomNumberGenerator.GetBytes(32));
+        }
+        return File.ReadAllBytes(file);
       }
     }
 
