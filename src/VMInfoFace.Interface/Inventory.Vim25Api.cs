@@ -6,7 +6,7 @@ using VMInfoFace.Data;
 namespace VMInfoFace.Interface
 {
     /// <summary>
-    /// V I25 Api
+    /// Reading of the inventory through the vSphere Web Services API (Vim25Api)
     /// </summary>
     public partial class Inventory
     {
