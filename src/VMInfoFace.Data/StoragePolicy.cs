@@ -28,32 +28,32 @@ namespace VMInfoFace.Data
       Status = pStatus;
       TimeOfCheck = pTimeOfCheck;
 
-      var _IDsplit = pID.Split('/');
-      VMName = _IDsplit[0];
-      if (_IDsplit.Length == 1)
+      var idParts = pID.Split('/');
+      VMName = idParts[0];
+      if (idParts.Length == 1)
       {
         VMHarddisk = "0";
       }
       else
       {
-        VMHarddisk = _IDsplit[1];
+        VMHarddisk = idParts[1];
       }
     }
 
     public string Details {
       get
       {
-        string _txt = "";
-        _txt += "ID:             " + ID + Environment.NewLine;
-        _txt += "Label:          " + Label + Environment.NewLine;
-        _txt += "Value:          " + Value + Environment.NewLine;
-        _txt += "Status:         " + Status + Environment.NewLine;
-        _txt += "TimeOfCheck:    " + TimeOfCheck + Environment.NewLine;
-        _txt += "VMName:         " + VMName + Environment.NewLine;
-        _txt += "VMHarddisk:     " + VMHarddisk + Environment.NewLine;
-        _txt += "Capacity in MB: " + Capacity + Environment.NewLine;
+        string text = "";
+        text += "ID:             " + ID + Environment.NewLine;
+        text += "Label:          " + Label + Environment.NewLine;
+        text += "Value:          " + Value + Environment.NewLine;
+        text += "Status:         " + Status + Environment.NewLine;
+        text += "TimeOfCheck:    " + TimeOfCheck + Environment.NewLine;
+        text += "VMName:         " + VMName + Environment.NewLine;
+        text += "VMHarddisk:     " + VMHarddisk + Environment.NewLine;
+        text += "Capacity in MB: " + Capacity + Environment.NewLine;
 
-        return _txt;
+        return text;
       }
       set{ } }
     public Int64 Capacity { get; set; }

@@ -61,27 +61,27 @@ namespace VMInfoFace.Interface
 
         public static void GetProperties(this StringBuilder pText, object pObject, string pObjectName = "")
         {
-            System.Reflection.PropertyInfo[] pPropertyInfos = pObject.GetType().GetProperties();
+            System.Reflection.PropertyInfo[] propertyInfos = pObject.GetType().GetProperties();
             string propertyName;
             string name = "";
             object value = null;
 
-            foreach (System.Reflection.PropertyInfo _propertyInfo in pPropertyInfos)
+            foreach (System.Reflection.PropertyInfo propertyInfo in propertyInfos)
             {
                 try
                 {
                     try
                     {
-                        if (_propertyInfo.GetIndexParameters().Length > 0)
+                        if (propertyInfo.GetIndexParameters().Length > 0)
                         {
-                            foreach (System.Reflection.ParameterInfo parameterInfo in _propertyInfo.GetIndexParameters())
+                            foreach (System.Reflection.ParameterInfo parameterInfo in propertyInfo.GetIndexParameters())
                             {
                                 value += parameterInfo.Name;
                             }
                         }
                         else
                         {
-                            value = _propertyInfo.GetValue(pObject, null);
+                            value = propertyInfo.GetValue(pObject, null);
                             if (value == null)
                             {
                                 value = "is null";
@@ -147,7 +147,7 @@ namespace VMInfoFace.Interface
                         value = "#Exception: " + e.Message.ToString();
                     }
 
-                    propertyName = _propertyInfo.Name.ToString();
+                    propertyName = propertyInfo.Name.ToString();
                     name = pObjectName + "." + propertyName;
 
                     // If value is array

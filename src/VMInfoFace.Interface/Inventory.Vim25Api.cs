@@ -124,53 +124,53 @@ namespace VMInfoFace.Interface
                 AppUtil.ServiceUtil service = vCenterUtil.getServiceUtil();
                 Vim25Api.ObjectContent[] instance = service.GetContentsRecursively(null, null, GetTypeInfo(), true);
 
-                Vim25Api.ManagedObjectReference pObject = null;
-                Vim25Api.DynamicProperty[] pPropertyArray = null;
-                Vim25Api.DynamicProperty pProperty = null;
+                Vim25Api.ManagedObjectReference objectReference = null;
+                Vim25Api.DynamicProperty[] propertyArray = null;
+                Vim25Api.DynamicProperty property = null;
 
                 for (int iObject = 0; iObject < instance.Length; iObject++)
                 {
-                    pObject = instance[iObject].obj;
-                    pPropertyArray = instance[iObject].propSet;
+                    objectReference = instance[iObject].obj;
+                    propertyArray = instance[iObject].propSet;
 
                     Machine vm = new Machine((iObject).ToString());
                     Datacenter dc = new Datacenter();
                     Folder folder = new Folder();
 
                     System.Text.StringBuilder text = new System.Text.StringBuilder();
-                    text.AppendLine("  Object Type:          " + pObject.type);
-                    text.AppendLine("  Reference Value:      " + pObject.Value);
-                    text.AppendLine("  Refreence Object:     " + pObject.GetType().ToString());
+                    text.AppendLine("  Object Type:          " + objectReference.type);
+                    text.AppendLine("  Reference Value:      " + objectReference.Value);
+                    text.AppendLine("  Refreence Object:     " + objectReference.GetType().ToString());
 
-                    if (pPropertyArray != null)
-                        for (int iProperty = 0; iProperty < pPropertyArray.Length; iProperty++)
+                    if (propertyArray != null)
+                        for (int iProperty = 0; iProperty < propertyArray.Length; iProperty++)
                         {
-                            pProperty = pPropertyArray[iProperty];
+                            property = propertyArray[iProperty];
 
                             if (pSummary)
-                                text.GetProperties(pProperty);
+                                text.GetProperties(property);
 
-                            switch (pObject.type)
+                            switch (objectReference.type)
                             {
                                 case "VirtualMachine": // **** Virtual Machine Section **** //
-                                    vm.ID = pObject.Value;
+                                    vm.ID = objectReference.Value;
 
-                                    switch (pProperty.name)
+                                    switch (property.name)
                                     {
                                         case "name":
-                                            vm.Name = pProperty.val.ToString();
+                                            vm.Name = property.val.ToString();
                                             break;
 
                                         case "parent":
-                                            vm.FolderID = GetValue(pProperty.val.GetType().GetProperty("Value").GetValue(pProperty.val, null));
+                                            vm.FolderID = GetValue(property.val.GetType().GetProperty("Value").GetValue(property.val, null));
                                             break;
 
                                         case "config":
-                                            Vim25Api.VirtualHardware hd = (Vim25Api.VirtualHardware)GetObject(pProperty.val, "hardware");
-                                            if (hd == null)
+                                            Vim25Api.VirtualHardware hardware = (Vim25Api.VirtualHardware)GetObject(property.val, "hardware");
+                                            if (hardware == null)
                                                 continue;
 
-                                            Vim25Api.VirtualDevice[] device = (Vim25Api.VirtualDevice[])GetObject(hd, "device");
+                                            Vim25Api.VirtualDevice[] device = (Vim25Api.VirtualDevice[])GetObject(hardware, "device");
                                             if (device == null)
                                                 continue;
 
@@ -195,14 +195,14 @@ namespace VMInfoFace.Interface
                                             break;
 
                                         case "guest":
-                                            vm.HostName = GetValue(pProperty.val.GetType().GetProperty("hostName").GetValue(pProperty.val, null));
-                                            vm.IP = GetValue(pProperty.val.GetType().GetProperty("ipAddress").GetValue(pProperty.val, null));
-                                            Vim25Api.GuestNicInfo[] nics = (Vim25Api.GuestNicInfo[])GetObject(pProperty.val, "net");
+                                            vm.HostName = GetValue(property.val.GetType().GetProperty("hostName").GetValue(property.val, null));
+                                            vm.IP = GetValue(property.val.GetType().GetProperty("ipAddress").GetValue(property.val, null));
+                                            Vim25Api.GuestNicInfo[] nics = (Vim25Api.GuestNicInfo[])GetObject(property.val, "net");
                                             if ((nics != null) && (nics.Length > 0) && (nics[0] != null) && (nics[0].network != null))
                                             {
-                                                var ss = nics[0].network.ToString().Split(' ');
-                                                if (ss.Length > 1)
-                                                    vm.NetworkName = ss[1].ToString();
+                                                var networkWords = nics[0].network.ToString().Split(' ');
+                                                if (networkWords.Length > 1)
+                                                    vm.NetworkName = networkWords[1].ToString();
                                                 else
                                                     vm.NetworkName = nics[0].network.ToString();
 
@@ -224,7 +224,7 @@ namespace VMInfoFace.Interface
                                                 }
                                             }
 
-                                            Vim25Api.GuestScreenInfo guestScreen = (Vim25Api.GuestScreenInfo)GetObject(pProperty.val, "screen");
+                                            Vim25Api.GuestScreenInfo guestScreen = (Vim25Api.GuestScreenInfo)GetObject(property.val, "screen");
                                             if (guestScreen == null)
                                                 continue;
 
@@ -233,7 +233,7 @@ namespace VMInfoFace.Interface
                                             break;
 
                                         case "layout":
-                                            Vim25Api.VirtualMachineFileLayoutDiskLayout[] disk = (Vim25Api.VirtualMachineFileLayoutDiskLayout[])pProperty.val.GetType().GetProperty("disk").GetValue(pProperty.val, null);
+                                            Vim25Api.VirtualMachineFileLayoutDiskLayout[] disk = (Vim25Api.VirtualMachineFileLayoutDiskLayout[])property.val.GetType().GetProperty("disk").GetValue(property.val, null);
                                             if (disk == null)
                                                 continue;
 
@@ -242,16 +242,16 @@ namespace VMInfoFace.Interface
                                             foreach (Vim25Api.VirtualMachineFileLayoutDiskLayout item in disk)
                                             {
                                                 names = "";
-                                                foreach (string item2 in item.diskFile)
+                                                foreach (string diskFile in item.diskFile)
                                                 {
-                                                    names = names + item2;
+                                                    names = names + diskFile;
                                                 }
                                                 vm.Disks.Add(names);
                                             }
                                             break;
 
                                         case "layoutEx":
-                                            Vim25Api.VirtualMachineFileLayoutExFileInfo[] files = (Vim25Api.VirtualMachineFileLayoutExFileInfo[])GetObject(pProperty.val, "file");
+                                            Vim25Api.VirtualMachineFileLayoutExFileInfo[] files = (Vim25Api.VirtualMachineFileLayoutExFileInfo[])GetObject(property.val, "file");
                                             if (files == null)
                                                 continue;
 
@@ -272,14 +272,14 @@ namespace VMInfoFace.Interface
                                             break;
 
                                         case "summary":
-                                            object pCfg = ((object)pProperty.val).GetType().GetProperty("config").GetValue((object)pProperty.val, null);
-                                            vm.OS = GetValue(pCfg.GetType().GetProperty("guestFullName").GetValue(pCfg, null));
-                                            vm.CPU = Convert.ToInt32(GetValue(pCfg.GetType().GetProperty("numCpu").GetValue(pCfg, null)));
-                                            vm.RAM = Convert.ToInt32(GetValue(pCfg.GetType().GetProperty("memorySizeMB").GetValue(pCfg, null)));
-                                            vm.NetworkAdapter = Convert.ToInt32(GetValue(pCfg.GetType().GetProperty("numEthernetCards").GetValue(pCfg, null)));
+                                            object config = ((object)property.val).GetType().GetProperty("config").GetValue((object)property.val, null);
+                                            vm.OS = GetValue(config.GetType().GetProperty("guestFullName").GetValue(config, null));
+                                            vm.CPU = Convert.ToInt32(GetValue(config.GetType().GetProperty("numCpu").GetValue(config, null)));
+                                            vm.RAM = Convert.ToInt32(GetValue(config.GetType().GetProperty("memorySizeMB").GetValue(config, null)));
+                                            vm.NetworkAdapter = Convert.ToInt32(GetValue(config.GetType().GetProperty("numEthernetCards").GetValue(config, null)));
 
-                                            object pStorage = ((object)pProperty.val).GetType().GetProperty("storage").GetValue((object)pProperty.val, null);
-                                            Int64 committedStorage = Convert.ToInt64(GetValue(pStorage.GetType().GetProperty("committed").GetValue(pStorage, null)));
+                                            object storage = ((object)property.val).GetType().GetProperty("storage").GetValue((object)property.val, null);
+                                            Int64 committedStorage = Convert.ToInt64(GetValue(storage.GetType().GetProperty("committed").GetValue(storage, null)));
                                             vm.HD = Data.Helper.GetMB(committedStorage);
                                             break;
 
@@ -290,16 +290,16 @@ namespace VMInfoFace.Interface
                                 // **** Virtual Machine Section END ****
 
                                 case "Datacenter": // *** Datacenter Section *** //
-                                    dc.ID = pObject.Value;
+                                    dc.ID = objectReference.Value;
 
-                                    switch (pProperty.name)
+                                    switch (property.name)
                                     {
                                         case "name":
-                                            dc.Name = pProperty.val.ToString();
+                                            dc.Name = property.val.ToString();
                                             break;
 
                                         case "vmFolder":
-                                            Vim25Api.ManagedObjectReference val = (Vim25Api.ManagedObjectReference)((object)pProperty.val);
+                                            Vim25Api.ManagedObjectReference val = (Vim25Api.ManagedObjectReference)((object)property.val);
                                             if (val == null)
                                                 continue;
 
@@ -313,16 +313,16 @@ namespace VMInfoFace.Interface
                                 // *** Datacenter Section *** //
 
                                 case "Folder": // **** Folder Section **** //
-                                    folder.ID = pObject.Value;
+                                    folder.ID = objectReference.Value;
 
-                                    switch (pProperty.name)
+                                    switch (property.name)
                                     {
                                         case "name":
-                                            folder.Name = pProperty.val.ToString();
+                                            folder.Name = property.val.ToString();
                                             break;
 
                                         case "parent":
-                                            folder.ParentFolderID = GetValue(pProperty.val.GetType().GetProperty("Value").GetValue(pProperty.val, null));
+                                            folder.ParentFolderID = GetValue(property.val.GetType().GetProperty("Value").GetValue(property.val, null));
                                             break;
 
                                         default:
@@ -336,7 +336,7 @@ namespace VMInfoFace.Interface
                             }
                         }
 
-                    switch (pObject.type)
+                    switch (objectReference.type)
                     {
                         case "VirtualMachine":
                             if (pSummary)
@@ -369,7 +369,7 @@ namespace VMInfoFace.Interface
 
                 if (Machines != null && Folders != null)
                 {
-                    Datacenter dc2;
+                    Datacenter datacenter;
                     string folderPath = "";
                     foreach (Machine machine in Machines)
                     {
@@ -384,10 +384,10 @@ namespace VMInfoFace.Interface
 
                                 while(folder != null)
                                 {
-                                    dc2 = GetDatacenter(folder.ID);
-                                    if (dc2 != null)
+                                    datacenter = GetDatacenter(folder.ID);
+                                    if (datacenter != null)
                                     {
-                                        machine.Datacenter = dc2.Name;
+                                        machine.Datacenter = datacenter.Name;
                                     }
 
                                     folder = GetFolder(folder.ParentFolderID);

@@ -67,9 +67,9 @@ namespace VMInfoFace.Shell
 
                     ps.AddScript($"Get-Module {ModuleNameArgument(pQualifiedName)} -ListAvailable");
                     outText += "Commands:" + Environment.NewLine;
-                    foreach (var xs in ps.Commands.Commands)
+                    foreach (var command in ps.Commands.Commands)
                     {
-                        outText += xs.CommandText + Environment.NewLine;
+                        outText += command.CommandText + Environment.NewLine;
                     }
 
                     var results = ps.Invoke();
@@ -106,9 +106,9 @@ namespace VMInfoFace.Shell
 
                     ps.AddScript($"Get-Module {ModuleNameArgument(pQualifiedName)} -ListAvailable");
                     outText += "Commands:" + Environment.NewLine;
-                    foreach (var xs in ps.Commands.Commands)
+                    foreach (var command in ps.Commands.Commands)
                     {
-                        outText += xs.CommandText + Environment.NewLine;
+                        outText += command.CommandText + Environment.NewLine;
                     }
 
                     var results = ps.Invoke();
@@ -154,10 +154,10 @@ namespace VMInfoFace.Shell
                     {
                         string VMwareCommonShellVers = GetVersion("VMware.VimAutomation.Common");
                         outText += Result + Environment.NewLine;
-                        string VMwareWSTrustShellVers = GetVersion("VMware.VimAutomation.Sdk");
+                        string VMwareSdkShellVers = GetVersion("VMware.VimAutomation.Sdk");
                         outText += Result + Environment.NewLine;
                         pPowerShellDLLs = new string[] { $"%ProgramFiles%\\WindowsPowerShell\\Modules\\VMware.VimAutomation.Common\\{VMwareCommonShellVers}\\net45\\VMware.Binding.WsTrust.dll"
-                                                       , $"%ProgramFiles%\\WindowsPowerShell\\Modules\\VMware.VimAutomation.Sdk\\{VMwareWSTrustShellVers}\\net45\\VMware.Security.CredentialStore.dll" };
+                                                       , $"%ProgramFiles%\\WindowsPowerShell\\Modules\\VMware.VimAutomation.Sdk\\{VMwareSdkShellVers}\\net45\\VMware.Security.CredentialStore.dll" };
                     }
                     foreach (var psDll in pPowerShellDLLs)
                     {
@@ -171,9 +171,9 @@ namespace VMInfoFace.Shell
                     else ps.AddScript("Get-SpbmEntityConfiguration");
 
                     outText += "Commands:" + Environment.NewLine;
-                    foreach (var xs in ps.Commands.Commands)
+                    foreach (var command in ps.Commands.Commands)
                     {
-                        outText += (xs.CommandText.StartsWith(connectText, StringComparison.Ordinal) ? connectText + "'********'" : xs.CommandText) + Environment.NewLine;
+                        outText += (command.CommandText.StartsWith(connectText, StringComparison.Ordinal) ? connectText + "'********'" : command.CommandText) + Environment.NewLine;
                     }
 
                     var results = ps.Invoke();

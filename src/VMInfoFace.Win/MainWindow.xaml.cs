@@ -159,9 +159,9 @@ namespace VMInfoFace.Win
                 information.AppendLine(GetLabel(" ") + iIP.ToString());
             }
             information.AppendLine("Disks:");
-            foreach (string iIP in item.Disks)
+            foreach (string iDisk in item.Disks)
             {
-                information.AppendLine(GetLabel(" ") + iIP.ToString());
+                information.AppendLine(GetLabel(" ") + iDisk.ToString());
             }
             information.AppendLine("Storages in MB:");
             foreach (Storage iStorage in item.Storages)
