@@ -147,18 +147,18 @@ namespace VMInfoFace.Interface
                         value = "#Exception: " + e.Message.ToString();
                     }
 
-                    propertyName = propertyInfo.Name.ToString();
+                    propertyName = propertyInfo.Name;
                     name = pObjectName + "." + propertyName;
 
                     // If value is array
                     {
                         if (value.GetType().IsArray)
                         {
-                            object[] _value = (object[])value;
-                            Write(pText, name, value.ToString() + "    count: " + _value.Length);
+                            object[] array = (object[])value;
+                            Write(pText, name, value.ToString() + "    count: " + array.Length);
                             int arrayNumber = 0;
                             string arrayName = "";
-                            foreach (object item in (object[])_value)
+                            foreach (object item in array)
                             {
                                 arrayNumber++;
                                 arrayName = name + "[" + arrayNumber + "]";
@@ -168,16 +168,14 @@ namespace VMInfoFace.Interface
                         else
                         if (value.ToString().Contains("Vim25Api."))
                         {
-                            object _value = (object)value;
-
-                            if (_value == null)
+                            if (value == null)
                             {
                                 Write(pText, name, value + "    is null");
                             }
                             else
                             {
                                 Write(pText, name, value.ToString());
-                                GetProperties(pText, _value, name);
+                                GetProperties(pText, value, name);
                             }
                         }
                         else

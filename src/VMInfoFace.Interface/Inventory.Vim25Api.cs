@@ -133,7 +133,7 @@ namespace VMInfoFace.Interface
                     objectReference = instance[iObject].obj;
                     propertyArray = instance[iObject].propSet;
 
-                    Machine vm = new Machine((iObject).ToString());
+                    Machine vm = new Machine(iObject.ToString());
                     Datacenter dc = new Datacenter();
                     Folder folder = new Folder();
 
@@ -202,7 +202,7 @@ namespace VMInfoFace.Interface
                                             {
                                                 var networkWords = nics[0].network.ToString().Split(' ');
                                                 if (networkWords.Length > 1)
-                                                    vm.NetworkName = networkWords[1].ToString();
+                                                    vm.NetworkName = networkWords[1];
                                                 else
                                                     vm.NetworkName = nics[0].network.ToString();
 
@@ -272,13 +272,13 @@ namespace VMInfoFace.Interface
                                             break;
 
                                         case "summary":
-                                            object config = ((object)property.val).GetType().GetProperty("config").GetValue((object)property.val, null);
+                                            object config = property.val.GetType().GetProperty("config").GetValue(property.val, null);
                                             vm.OS = GetValue(config.GetType().GetProperty("guestFullName").GetValue(config, null));
                                             vm.CPU = Convert.ToInt32(GetValue(config.GetType().GetProperty("numCpu").GetValue(config, null)));
                                             vm.RAM = Convert.ToInt32(GetValue(config.GetType().GetProperty("memorySizeMB").GetValue(config, null)));
                                             vm.NetworkAdapter = Convert.ToInt32(GetValue(config.GetType().GetProperty("numEthernetCards").GetValue(config, null)));
 
-                                            object storage = ((object)property.val).GetType().GetProperty("storage").GetValue((object)property.val, null);
+                                            object storage = property.val.GetType().GetProperty("storage").GetValue(property.val, null);
                                             Int64 committedStorage = Convert.ToInt64(GetValue(storage.GetType().GetProperty("committed").GetValue(storage, null)));
                                             vm.HD = Data.Helper.GetMB(committedStorage);
                                             break;
@@ -299,7 +299,7 @@ namespace VMInfoFace.Interface
                                             break;
 
                                         case "vmFolder":
-                                            Vim25Api.ManagedObjectReference val = (Vim25Api.ManagedObjectReference)((object)property.val);
+                                            Vim25Api.ManagedObjectReference val = (Vim25Api.ManagedObjectReference)property.val;
                                             if (val == null)
                                                 continue;
 

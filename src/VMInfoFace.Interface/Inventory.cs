@@ -84,7 +84,6 @@ namespace VMInfoFace.Interface
             try
             {
                 string server = pServer;
-                AppUtil.AppUtil appUtil;
                 string[] arguments;
                 string appName = "VMInfoFaceInterface";
 
@@ -103,8 +102,7 @@ namespace VMInfoFace.Interface
                                         "--disablesso"
                                     };
 
-                appUtil = AppUtil.AppUtil.initialize(appName, arguments);
-                vCenterUtil = appUtil;
+                vCenterUtil = AppUtil.AppUtil.initialize(appName, arguments);
                 vCenterUtil.connect();
 
                 Write(pSummary);
@@ -131,7 +129,7 @@ namespace VMInfoFace.Interface
         {
             try
             {
-                string tmpServer = pServer.ToString().ToUpper();
+                string tmpServer = pServer.ToUpper();
 
                 if (!tmpServer.StartsWith("HTTPS://"))
                 {

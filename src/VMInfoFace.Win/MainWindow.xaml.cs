@@ -70,7 +70,7 @@ namespace VMInfoFace.Win
 
             foreach (string iEnum in Enum.GetNames(typeof(Tabs)))
             {
-                if (iEnum.ToString() != Tabs.none.ToString())
+                if (iEnum != Tabs.none.ToString())
                 {
                     tab = TORVIVANData.Helper.Enumeration.Parse<Tabs>(iEnum);
 
@@ -117,7 +117,7 @@ namespace VMInfoFace.Win
                 PageListDetails page = (PageListDetails)Frames[pTab].Content;
                 if (pList != null)
                 {
-                    page.Items = ((IList<IListDetails>)pList).Cast<IListDetails>().ToList();
+                    page.Items = pList.ToList();
                 }
             }
             catch (Exception e)
