@@ -143,8 +143,8 @@ namespace VMInfoFace.Interface
                     }
                     catch (Exception e)
                     {
-                        Write(pText, "#Exception (read and check value, value: " + (value == null ? "is null" : value.ToString()) + ")", e.Message.ToString() + (e.InnerException == null ? "" : " InnerException: " + e.InnerException.Message.ToString()));
-                        value = "#Exception: " + e.Message.ToString();
+                        Write(pText, "#Exception (read and check value, value: " + (value == null ? "is null" : value.ToString()) + ")", e.Message + (e.InnerException == null ? "" : " InnerException: " + e.InnerException.Message));
+                        value = "#Exception: " + e.Message;
                     }
 
                     propertyName = propertyInfo.Name;
@@ -186,7 +186,7 @@ namespace VMInfoFace.Interface
                 }
                 catch (Exception e)
                 {
-                    Write(pText, "#Exception (" + name + ")", e.Message.ToString() + (e.InnerException == null ? "" : " InnerException: " + e.InnerException.Message.ToString()));
+                    Write(pText, "#Exception (" + name + ")", e.Message + (e.InnerException == null ? "" : " InnerException: " + e.InnerException.Message));
                 }
             }
         }

@@ -189,7 +189,7 @@ namespace VMInfoFace.Interface
                                                 }
                                                 catch (Exception e)
                                                 {
-                                                    text.AppendLine("#Exception by set property Machine.GraphicsCard: " + e.Message.ToString());
+                                                    text.AppendLine("#Exception by set property Machine.GraphicsCard: " + e.Message);
                                                 }
                                             }
                                             break;
@@ -401,7 +401,7 @@ namespace VMInfoFace.Interface
                         }
                         catch (Exception e)
                         {
-                            folderPath = folderPath + "#Exception: " + e.Message.ToString();
+                            folderPath = folderPath + "#Exception: " + e.Message;
                         }
 
                         machine.Path = folderPath;

@@ -139,34 +139,34 @@ namespace VMInfoFace.Win
                 return;
             }
 
-            information.AppendLine(item.Name.ToString());
-            information.AppendLine(GetLabel("Datacenter:") + item.Datacenter.ToString());
-            information.AppendLine(GetLabel("Path:") + item.Path.ToString());
-            information.AppendLine(GetLabel("OS:") + item.OS.ToString());
+            information.AppendLine(item.Name);
+            information.AppendLine(GetLabel("Datacenter:") + item.Datacenter);
+            information.AppendLine(GetLabel("Path:") + item.Path);
+            information.AppendLine(GetLabel("OS:") + item.OS);
             information.AppendLine(GetLabel("CPU:") + GetValue(item.CPU));
             information.AppendLine(GetLabel("RAM in MB:") + GetValue(item.RAM));
             information.AppendLine(GetLabel("Dedicated graphics card:") + item.GraphicsCard.ToString());
             information.AppendLine(GetLabel("Screen width x height:") + item.Screen.Width.ToString() + " x " + item.Screen.Height.ToString());
             information.AppendLine(GetLabel("HD in MB:") + GetValue(item.HD));
-            information.AppendLine(GetLabel("Network name:") + item.NetworkName.ToString());
+            information.AppendLine(GetLabel("Network name:") + item.NetworkName);
             information.AppendLine(GetLabel("Network Adapters:") + GetValue(item.NetworkAdapter));
             information.AppendLine(GetLabel("Network Bandwidth:") + GetValue(item.NetworkBandwidth));
-            information.AppendLine(GetLabel("Host Name:") + item.HostName.ToString());
-            information.AppendLine(GetLabel("IP:") + item.IP.ToString());
+            information.AppendLine(GetLabel("Host Name:") + item.HostName);
+            information.AppendLine(GetLabel("IP:") + item.IP);
             information.AppendLine(GetLabel("IPs:"));
             foreach (string iIP in item.IPs)
             {
-                information.AppendLine(GetLabel(" ") + iIP.ToString());
+                information.AppendLine(GetLabel(" ") + iIP);
             }
             information.AppendLine("Disks:");
             foreach (string iDisk in item.Disks)
             {
-                information.AppendLine(GetLabel(" ") + iDisk.ToString());
+                information.AppendLine(GetLabel(" ") + iDisk);
             }
             information.AppendLine("Storages in MB:");
             foreach (Storage iStorage in item.Storages)
             {
-                information.AppendLine(GetLabel(" ") + iStorage.Name.ToString() + ": " + new string(' ', Math.Max(0, 35 - (iStorage.Name.Length + iStorage.Capacity.ToString().Length))) + iStorage.Capacity.ToString());
+                information.AppendLine(GetLabel(" ") + iStorage.Name + ": " + new string(' ', Math.Max(0, 35 - (iStorage.Name.Length + iStorage.Capacity.ToString().Length))) + iStorage.Capacity.ToString());
             }
 
             if (item.Details.Length > 0)
@@ -194,7 +194,7 @@ namespace VMInfoFace.Win
             }
             catch (Exception e)
             {
-                return "#Exception (GetLabel): " + e.Message.ToString();
+                return "#Exception (GetLabel): " + e.Message;
             }
         }
         private string GetValue(object pValue)
@@ -213,7 +213,7 @@ namespace VMInfoFace.Win
             }
             catch (Exception e)
             {
-                return "#Exception (GetValue): " + e.Message.ToString();
+                return "#Exception (GetValue): " + e.Message;
             }
         }
         #endregion
@@ -242,9 +242,9 @@ namespace VMInfoFace.Win
                 {
                     SetStatusInformation("Save setting...");
 
-                    Properties.Settings.Default.VServer = page.Server.ToString();
-                    Properties.Settings.Default.VUser = page.User.ToString();
-                    Properties.Settings.Default.VPassword = SIC.Encrypt(page.Password.ToString());
+                    Properties.Settings.Default.VServer = page.Server;
+                    Properties.Settings.Default.VUser = page.User;
+                    Properties.Settings.Default.VPassword = SIC.Encrypt(page.Password);
                     Properties.Settings.Default.VSummary = page.Summary;
                     Properties.Settings.Default.Save();
                 }
@@ -258,9 +258,9 @@ namespace VMInfoFace.Win
                 {
                     SetStatusInformation("Get vSphere server...");
 
-                    VCenter.GetMachines(page.EditServer.Text.ToString(),
-                                      page.EditUser.Text.ToString(),
-                                      page.EditPassword.Password.ToString(),
+                    VCenter.GetMachines(page.EditServer.Text,
+                                      page.EditUser.Text,
+                                      page.EditPassword.Password,
                                       page.Summary,
                                       false,
                                       Properties.Settings.Default.LastNetworkConfigFile);
@@ -323,8 +323,8 @@ namespace VMInfoFace.Win
 
                 SetStatusInformation("Put information about server...");
 
-                StatusBarServer.Content = page.Server.ToString();
-                StatusBarUser.Content = page.User.ToString();
+                StatusBarServer.Content = page.Server;
+                StatusBarUser.Content = page.User;
 
                 SetStatusInformation("Read finished");
             }
@@ -373,17 +373,17 @@ namespace VMInfoFace.Win
         
         private void SetStatusInformation(string pText)
         {
-            StatusInformation.Text = pText.ToString();
+            StatusInformation.Text = pText;
             StatusInformation.Dispatcher.Invoke(DispatcherPriority.Render, Helper.EmptyDelegate);
             Helper.Refresh(StatusInformation);
             System.Threading.Thread.Sleep(500);
         }
         private string GetExceptionMessage(Exception pException)
         {
-            string message = pException.Message.ToString();
+            string message = pException.Message;
             if (pException.InnerException != null)
             {
-                message += Environment.NewLine + pException.InnerException.Message.ToString();
+                message += Environment.NewLine + pException.InnerException.Message;
             }
 
             return message;

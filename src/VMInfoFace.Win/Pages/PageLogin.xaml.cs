@@ -13,9 +13,9 @@ namespace VMInfoFace.Win.Pages
         {
             InitializeComponent();
 
-            EditServer.Text = Properties.Settings.Default.VServer.ToString();
-            EditUser.Text = Properties.Settings.Default.VUser.ToString();
-            EditPassword.Password = SIC.Decrypt(Properties.Settings.Default.VPassword.ToString());
+            EditServer.Text = Properties.Settings.Default.VServer;
+            EditUser.Text = Properties.Settings.Default.VUser;
+            EditPassword.Password = SIC.Decrypt(Properties.Settings.Default.VPassword);
             EditSummary.IsChecked = Properties.Settings.Default.VSummary;
         }
 
@@ -24,17 +24,17 @@ namespace VMInfoFace.Win.Pages
         /// <summary>
         /// EditServer.Text
         /// </summary>
-        public string Server { get => EditServer.Text.ToString(); set => EditServer.Text = value; }
+        public string Server { get => EditServer.Text; set => EditServer.Text = value; }
         
         /// <summary>
         /// EditUser.Text
         /// </summary>
-        public string User { get => EditUser.Text.ToString(); set => EditUser.Text = value; }
+        public string User { get => EditUser.Text; set => EditUser.Text = value; }
         
         /// <summary>
         /// EditPassword.Password
         /// </summary>
-        public string Password { get => EditPassword.Password.ToString(); set => EditPassword.Password = value; }
+        public string Password { get => EditPassword.Password; set => EditPassword.Password = value; }
 
         /// <summary>
         /// EditSummary.IsChecked

@@ -18,7 +18,7 @@ namespace VMInfoFace.Win.Pages
         {
             InitializeComponent();
 
-            TextPath.Text = Properties.Settings.Default.LastNetworkConfigFile.ToString();
+            TextPath.Text = Properties.Settings.Default.LastNetworkConfigFile;
         }
 
         private void ButtonPath_Click(object sender, RoutedEventArgs e)
